@@ -1,0 +1,79 @@
+using micertificadocovid.Resx;
+using System;
+using System.Globalization;
+using System.Threading;
+using Xamarin.Essentials;
+using Xamarin.Forms;
+
+namespace micertificadocovid.Helpers
+{
+    public static class AppProperties
+    {
+
+        /// <summary>
+        /// Overwrites the service address, language and device type on every call, but keeps an
+        /// existing device token.
+        /// </summary>
+        public static void SetAppProperties()
+        {
+
+            var UrlSevicesCertVerdes = string.Empty;
+
+            UrlSevicesCertVerdes = "https://certificados.example/aplicaciones/scs/estadoinmunizacioncovid/";
+
+
+            Preferences.Set("UrlSevicesCertVerdesWebSetting", UrlSevicesCertVerdes);
+
+            //Genera ID del dispositivo
+            if (Preferences.Get("tokenDispositivo", "").Equals(""))
+            {
+                Guid myuuid = Guid.NewGuid();
+
+                Preferences.Set("tokenDispositivo", myuuid.ToString());
+            }
+
+            // Idioma por defecto
+            var LanguageAppKey = string.Empty;
+            LanguageAppKey = "es-ES";
+
+            // Both the thread UI culture and the resource culture are set, so strings already
+            // loaded and ones looked up later match.
+            Thread.CurrentThread.CurrentUICulture = new CultureInfo(LanguageAppKey);
+            AppResources.Culture = new CultureInfo(LanguageAppKey);
+            Preferences.Set("LanguageAppKeySetting", LanguageAppKey);
+
+            // "I" is the fallback for any platform or idiom not listed below, such as a desktop
+            // idiom.
+            var ParamUrlTipoDisp = "I";
+
+            if (Device.RuntimePlatform == "iOS")
+            {
+                if (Device.Idiom == TargetIdiom.Phone)
+                {
+                    ParamUrlTipoDisp = "I";
+                }
+                else if (Device.Idiom == TargetIdiom.Tablet)
+                {
+                    ParamUrlTipoDisp = "p";
+                }
+            }
+            else if (Device.RuntimePlatform == "Android")
+            {
+                if (Device.Idiom == TargetIdiom.Phone)
+                {
+                    ParamUrlTipoDisp = "A";
+                }
+                else if (Device.Idiom == TargetIdiom.Tablet)
+                {
+                    ParamUrlTipoDisp = "D";
+                }
+            }
+
+            Preferences.Set("TipoDispKeySetting", ParamUrlTipoDisp);
+
+            // Stored under a different key from the one SettingsApp.idApp reads.
+            Preferences.Set("IdAplicacionKeySetting", "micertificadocovid");
+
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace micertificadocovid.Models
+{
+    /// <summary>
+    /// This holds a single page name string.
+    /// </summary>
+    public class PageTemplateModel
+    {
+        public string Pagina { get; set; }
+    }
+}
