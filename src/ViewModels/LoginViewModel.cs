@@ -2,7 +2,7 @@ using micertificadocovid.Helpers;
 using micertificadocovid.Models;
 using micertificadocovid.Resx;
 using micertificadocovid.Services;
-using micertificadocovid.UserControls.LoadingView;
+using static micertificadocovid.UserControls.LoadingView;
 using Prism.Commands;
 using Prism.Mvvm;
 using Prism.Navigation;

@@ -3,7 +3,6 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 namespace micertificadocovid.Views {
-    [XamlFilePath("Views/SoporteView.xaml")]
     public partial class SoporteView {
         public SoporteView() {
             // Loads SoporteView.xaml; its bindings resolve only once BindingContext is set.

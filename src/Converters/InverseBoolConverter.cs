@@ -1,0 +1,16 @@
+using System;
+using System.Globalization;
+using Xamarin.Forms;
+
+namespace micertificadocovid.Converters
+{
+    /// <summary>
+    /// Gives the inverse of the bound bool, both ways.
+    /// </summary>
+    public class InverseBoolConverter : IValueConverter
+    {
+        public object Convert(object value, Type targetType, object parameter, CultureInfo culture) => !(bool)value;
+
+        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture) => !(bool)value;
+    }
+}
