@@ -19,7 +19,9 @@ namespace micertificadocovid.Helpers
 
             var UrlSevicesCertVerdes = string.Empty;
 
-            UrlSevicesCertVerdes = "https://certificados.example/aplicaciones/scs/estadoinmunizacioncovid/";
+            // The setting of the same name, where the environment holds it, points the app at another
+            // service.
+            UrlSevicesCertVerdes = Environment.GetEnvironmentVariable("UrlSevicesCertVerdesWebSetting") ?? "https://certificados.example/aplicaciones/scs/estadoinmunizacioncovid/";
 
 
             Preferences.Set("UrlSevicesCertVerdesWebSetting", UrlSevicesCertVerdes);
@@ -71,7 +73,6 @@ namespace micertificadocovid.Helpers
 
             Preferences.Set("TipoDispKeySetting", ParamUrlTipoDisp);
 
-            // Stored under a different key from the one SettingsApp.idApp reads.
             Preferences.Set("IdAplicacionKeySetting", "micertificadocovid");
 
         }
