@@ -45,10 +45,8 @@ namespace micertificadocovid.Helpers
 
             public static string idApp
             {
-                // Reads "idApp", not the "IdAplicacionKeySetting" key AppProperties writes, so it
-                // returns this default unless "idApp" is set.
                 get =>
-                    Preferences.Get("idApp", "micertificadocovid");
+                    Preferences.Get("IdAplicacionKeySetting", "micertificadocovid");
             }
 
             public static string numExpediente

@@ -38,6 +38,7 @@ namespace micertificadocovid.UserControls
         static void TitleTextPropertyChanged(BindableObject bindable, object oldValue, object newValue)
         {
             var _this = (LoadingView)bindable;
+            _this.Texto.Text = (string)newValue;
         }
 
         /// <summary>
