@@ -42,8 +42,8 @@ namespace micertificadocovid.UserControls
         }
 
         /// <summary>
-        /// Bindings call SetValue directly and skip the Estado setter, so this handler sends the
-        /// new value back through the setter to start the fade.
+        /// Bindings call SetValue directly and skip the Estado setter, so this handler starts the
+        /// fade; setting the value again through the setter would clear the binding.
         /// </summary>
         static void EstadoPropertyChanged(BindableObject bindable, object oldValue, object newValue)
         {
@@ -53,11 +53,11 @@ namespace micertificadocovid.UserControls
                 return;
             if ((Status)newValue == Status.Visible)
             {
-                _this.Estado = Status.Visible;
+                _this.IntermediateMethod(Status.Visible);
             }
             else
             {
-                _this.Estado = Status.NoVisible;
+                _this.IntermediateMethod(Status.NoVisible);
             }
         }
 
@@ -69,7 +69,6 @@ namespace micertificadocovid.UserControls
             }
             set
             {
-                IntermediateMethod(value);
                 SetValue(EstadoProperty, value);
             }
         }
