@@ -2,6 +2,7 @@ using System.IO;
 using System.Linq;
 using System.Net.Http;
 using System.Text;
+using System.Threading.Tasks;
 using micertificadocovid.ViewModels;
 using micertificadocovid.Views;
 using PhoneDevice;
@@ -76,7 +77,7 @@ namespace micertificadocovid.Tests
         }
 
         [Fact]
-        public void TheQrOverlayShowsTheCodeAndCloses()
+        public async Task TheQrOverlayShowsTheCodeAndCloses()
         {
             SignIn();
 
@@ -85,9 +86,9 @@ namespace micertificadocovid.Tests
             Assert.True(Model<MainViewModel>().ShowQR);
             Assert.False(((View)List.Parent).IsVisible);
             var image = Top.Descendants().OfType<Image>().Single(i => i.Source is StreamImageSource);
-            var stream = ((StreamImageSource)image.Source).Stream(default).Result;
+            var stream = await ((StreamImageSource)image.Source).Stream(default);
             var png = new byte[8];
-            stream.Read(png, 0, 8);
+            stream.ReadExactly(png);
             Assert.Equal(new byte[] { 0x89, 0x50, 0x4E, 0x47, 0x0D, 0x0A, 0x1A, 0x0A }, png);
 
             Press(ButtonOf(Top, "\uF057"));
@@ -96,7 +97,7 @@ namespace micertificadocovid.Tests
         }
 
         [Fact]
-        public void LogOutEndsTheSessionAndShowsLogin()
+        public async Task LogOutEndsTheSessionAndShowsLogin()
         {
             SignIn();
             var token = Preferences.Get("tokenUser", "");
@@ -108,7 +109,8 @@ namespace micertificadocovid.Tests
             Assert.Equal("", Preferences.Get("numExpediente", ""));
             var request = new HttpRequestMessage(HttpMethod.Get, Preferences.Get("UrlSevicesCertVerdesWebSetting", "") + "validarPin");
             request.Headers.Add("request", $"{{\"token\":\"{token}\",\"nExpediente\":\"EXP-000101\",\"localizacion\":false}}");
-            Assert.Contains("\"error\"", new HttpClient().Send(request).Content.ReadAsStringAsync().Result);
+            var response = await new HttpClient().SendAsync(request);
+            Assert.Contains("\"error\"", await response.Content.ReadAsStringAsync());
         }
     }
 }
