@@ -3,9 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
-using System.Windows.Input;
 using micertificadocovid.Head;
-using micertificadocovid.ViewModels;
 using PhoneDevice;
 using Xamarin.Forms;
 using Xunit;
@@ -54,8 +52,6 @@ namespace micertificadocovid.Tests
         protected void Start(params string[] args) => App = Program.Start(args);
 
         protected T Model<T>() => Assert.IsType<T>(Top.BindingContext);
-
-        protected static void Tap(ICommand command, object parameter = null) => Phone.Run(() => command.Execute(parameter));
 
         /// <summary>
         /// A tap on the button, which runs its command only while it is enabled.

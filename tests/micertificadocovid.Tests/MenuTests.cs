@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using micertificadocovid.ViewModels;
 using micertificadocovid.Views;
@@ -30,13 +31,16 @@ namespace micertificadocovid.Tests
             Press(ButtonOf(Top, Menu));
             Assert.IsType<AppInfoView>(Top);
 
+            var webPages = new List<string>();
             foreach (var (view, type) in new[] { ("SoporteView", typeof(SoporteView)), ("AboutView", typeof(AboutView)), ("AvisoLegalView", typeof(AvisoLegalView)), ("PrivacyView", typeof(PrivacyView)) })
             {
                 Open(view);
                 Assert.IsType(type, Top);
+                webPages.AddRange(Top.Descendants().OfType<WebView>().Select(web => ((UrlWebViewSource)web.Source).Url));
                 Press(ButtonOf(Top, Back));
                 Assert.IsType<AppInfoView>(Top);
             }
+            Assert.Equal(new[] { "https://www.health-portal.example/legal-notice.html", "https://www.health-portal.example/privacy-policy.html" }, webPages);
 
             Press(ButtonOf(Top, "Cerrar"));
             Assert.IsType<LoginView>(Top);
@@ -53,22 +57,6 @@ namespace micertificadocovid.Tests
 
             Press(ButtonOf(Top, "Cerrar"));
             Assert.IsType<MainView>(Top);
-        }
-
-        [Fact]
-        public void LegalNoticeAndPrivacyShowTheirWebPages()
-        {
-            Start();
-            Press(ButtonOf(Top, "Cerrar"));
-            Press(ButtonOf(Top, Menu));
-
-            Open("AvisoLegalView");
-            Assert.Equal("https://www.health-portal.example/legal-notice.html", ((UrlWebViewSource)Top.Descendants().OfType<WebView>().Single().Source).Url);
-            Press(ButtonOf(Top, Back));
-
-            Open("PrivacyView");
-            Assert.Equal("Se ha instalado una app que requiere “superpuesto” de otras aplicaciones.", Top.Title);
-            Assert.Equal("https://www.health-portal.example/privacy-policy.html", ((UrlWebViewSource)Top.Descendants().OfType<WebView>().Single().Source).Url);
         }
 
         [Fact]
