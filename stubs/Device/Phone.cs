@@ -43,6 +43,8 @@ namespace PhoneDevice
         public static void Load(Application app)
         {
             Show(app);
+            foreach (var modal in app.MainPage?.Navigation.ModalStack ?? new Page[0])
+                Show(modal);
             app.DescendantAdded += (sender, e) => Show(e.Element);
             app.ModalPushed += (sender, e) => Show(e.Modal);
         }

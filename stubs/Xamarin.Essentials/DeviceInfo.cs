@@ -26,7 +26,5 @@ namespace Xamarin.Essentials
         public override bool Equals(object obj) => obj is DevicePlatform other && other == this;
 
         public override int GetHashCode() => _name?.GetHashCode() ?? 0;
-
-        public override string ToString() => _name;
     }
 }
