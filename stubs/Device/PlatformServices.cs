@@ -43,9 +43,9 @@ namespace PhoneDevice
         public double GetNamedSize(NamedSize size, Type targetElementType, bool useOldSizes) =>
             size == NamedSize.Micro || size == NamedSize.Caption ? 12 : size == NamedSize.Small ? 14 : size == NamedSize.Large || size == NamedSize.Title ? 22 : 17;
 
-        public SizeRequest GetNativeSize(VisualElement view, double widthConstraint, double heightConstraint) => new SizeRequest();
+        public SizeRequest GetNativeSize(VisualElement view, double widthConstraint, double heightConstraint) => throw new NotSupportedException();
 
-        public Color GetNamedColor(string name) => Color.Default;
+        public Color GetNamedColor(string name) => throw new NotSupportedException();
 
         public string GetHash(string input) => throw new NotSupportedException();
 
