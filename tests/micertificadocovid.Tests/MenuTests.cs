@@ -23,12 +23,20 @@ namespace micertificadocovid.Tests
             Phone.Run(() => ((TapGestureRecognizer)entry.GestureRecognizers[0]).SendTapped(entry));
         }
 
-        [Fact]
-        public void TheMenuOpensEachScreenAndEachGoesBack_ThenCloses()
+        /// <summary>
+        /// From a first start: closes the help, then opens the menu from LoginView.
+        /// </summary>
+        void OpenMenuOverLogin()
         {
             Start();
             Press(ButtonOf(Top, "Cerrar"));
             Press(ButtonOf(Top, Menu));
+        }
+
+        [Fact]
+        public void TheMenuOpensEachScreenAndEachGoesBack_ThenCloses()
+        {
+            OpenMenuOverLogin();
             Assert.IsType<AppInfoView>(Top);
 
             var webPages = new List<string>();
@@ -79,9 +87,7 @@ namespace micertificadocovid.Tests
         [Fact]
         public void SupportFlagsAnEmptySubjectThenMessage_ThenMailsTheSupportAddress()
         {
-            Start();
-            Press(ButtonOf(Top, "Cerrar"));
-            Press(ButtonOf(Top, Menu));
+            OpenMenuOverLogin();
             Open("SoporteView");
             var support = Model<SoporteViewModel>();
             var send = ButtonOf(Top, "Enviar");
@@ -104,9 +110,7 @@ namespace micertificadocovid.Tests
         [Fact]
         public void AboutShowsTheVersionAndOpensThePortal()
         {
-            Start();
-            Press(ButtonOf(Top, "Cerrar"));
-            Press(ButtonOf(Top, Menu));
+            OpenMenuOverLogin();
             Open("AboutView");
 
             Assert.Contains("Vers. " + System.Reflection.Assembly.GetEntryAssembly().GetName().Version, Top.Descendants().OfType<Label>().Select(l => l.Text));
