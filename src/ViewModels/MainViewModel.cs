@@ -38,6 +38,7 @@ namespace micertificadocovid.ViewModels
         private bool _showQR;
         private ImageSource _certVerdeQR;
         private bool _isCheckedMinisterio;
+        private int _reloads;
 
         public MainViewModel(INavigationService navigationService, IPageDialogService dialogService, IDependencyService dependcyservice)
         {
@@ -334,10 +335,12 @@ namespace micertificadocovid.ViewModels
 
         /// <summary>
         /// Reloads with the stored numExpediente, or empty if none was saved, from the source
-        /// chosen by IsCheckedMinisterio.
+        /// chosen by IsCheckedMinisterio. Only the latest reload sets the list and hides the
+        /// indicator; an earlier one that answers after it is dropped.
         /// </summary>
         private async void GetCertificados()
         {
+            int reload = ++_reloads;
             try
             {
                 IsBusy = Status.Visible;
@@ -345,6 +348,8 @@ namespace micertificadocovid.ViewModels
 
                 CiudadanoService cs = new CiudadanoService();
                 CertVerdeModel certVerdeModel = await cs.CheckPIN(false, "", Preferences.Get("numExpediente", ""), _isCheckedMinisterio);
+                if (reload != _reloads)
+                    return;
 
                 // Error
                 if (certVerdeModel.error != null)
@@ -364,8 +369,11 @@ namespace micertificadocovid.ViewModels
             }
             finally
             {
-                IsBusy = Status.NoVisible;
-                RaisePropertyChanged("IsBusy");
+                if (reload == _reloads)
+                {
+                    IsBusy = Status.NoVisible;
+                    RaisePropertyChanged("IsBusy");
+                }
             }
         }
     }
