@@ -151,8 +151,8 @@ namespace micertificadocovid.ViewModels
         {
 
             // The backing fields are written directly, so each error flag is raised by hand; it is
-            // raised in both branches so a flag cleared after an earlier failure also reaches the
-            // view.
+            // raised in both branches, and the phone flag on the ID's early return too, so a flag
+            // cleared after an earlier failure also reaches the view.
             _nifError = false;
             _telefonoError = false;
             // Both ID and phone must be exactly 9 characters after trimming; null counts as
@@ -161,6 +161,7 @@ namespace micertificadocovid.ViewModels
             {
                 _nifError = true;
                 RaisePropertyChanged("NIFError");
+                RaisePropertyChanged("TelefonoError");
                 return;
             }
             else
