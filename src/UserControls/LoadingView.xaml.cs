@@ -34,7 +34,7 @@ namespace micertificadocovid.UserControls
                 defaultBindingMode: BindingMode.OneWay,
                 propertyChanged: EstadoPropertyChanged);
 
-        public string TitleText { get; set; }
+        public string TitleText { get => (string)GetValue(TitleTextProperty); set => SetValue(TitleTextProperty, value); }
         static void TitleTextPropertyChanged(BindableObject bindable, object oldValue, object newValue)
         {
             var _this = (LoadingView)bindable;
