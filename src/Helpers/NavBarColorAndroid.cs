@@ -37,10 +37,10 @@ namespace micertificadocovid.Helpers
             else
             {
                 //modo claro por defecto
-                Application.Current.Resources.TryGetValue(styleLight, out var colorLigth);
-                if (colorLigth != null)
+                Application.Current.Resources.TryGetValue(styleLight, out var colorLight);
+                if (colorLight != null)
                 {
-                    readColor = (Color)colorLigth;
+                    readColor = (Color)colorLight;
                     if (systemColor != null)
                     {
                         systemColor.SetStatusColor(

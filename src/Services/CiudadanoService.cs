@@ -70,11 +70,11 @@ namespace micertificadocovid.Services
         }
 
         /// <summary>
-        /// When isffromLogin is true the token is sent empty. Otherwise the stored user token goes
+        /// When isFromLogin is true the token is sent empty. Otherwise the stored user token goes
         /// with the request. A reply with "informacion" set is treated as a failure and its mensaje
         /// is thrown, even if the call succeeded.
         /// </summary>
-        public async Task<CertVerdeModel> CheckPIN(bool isffromLogin, string _pin, string _nExpediente, bool forElvonex)
+        public async Task<CertVerdeModel> CheckPIN(bool isFromLogin, string _pin, string _nExpediente, bool forElvonex)
         {
             PostRequestPIN request = new PostRequestPIN
             {
@@ -84,7 +84,7 @@ namespace micertificadocovid.Services
                 localizacion = forElvonex,
             };
 
-            if (!isffromLogin) { request.token = SettingsApp.tokenUser; }
+            if (!isFromLogin) { request.token = SettingsApp.tokenUser; }
 
             CertVerdeModel responseData = new CertVerdeModel();
             var urlRequest = SettingsApp.UrlSevicesCertVerdesWebSetting + "validarPin";

@@ -26,7 +26,7 @@ namespace micertificadocovid.ViewModels
         IPageDialogService _dialogService;
 
         bool firsttime;
-        Status _isBussy;
+        Status _isBusy;
         private List<string> _paginas;
         private string _numExpediente = string.Empty;
         private string _nif;
@@ -72,7 +72,7 @@ namespace micertificadocovid.ViewModels
             }
 
             // A stored case number and token together count as a saved session; the PIN check then
-            // runs with an empty PIN and isfromllogin false, which opens the certificates without
+            // runs with an empty PIN and isFromLogin false, which opens the certificates without
             // user input.
             if (Preferences.Get("numExpediente", "") != "" && Preferences.Get("tokenUser", "") != "")
             {
@@ -89,8 +89,8 @@ namespace micertificadocovid.ViewModels
 
         public Status IsBusy
         {
-            get { return _isBussy; }
-            set { SetProperty(ref _isBussy, value); }
+            get { return _isBusy; }
+            set { SetProperty(ref _isBusy, value); }
         }
 
         public List<string> Paginas
@@ -199,8 +199,8 @@ namespace micertificadocovid.ViewModels
                     // with the PIN.
                     _numExpediente = acreditado.informacion.numExpediente;
 
-                    var caurosel = carouselViewSend as CarouselView;
-                    caurosel.Position = 1;
+                    var carousel = carouselViewSend as CarouselView;
+                    carousel.Position = 1;
                 }
             }
             catch (Exception exe)
@@ -222,8 +222,8 @@ namespace micertificadocovid.ViewModels
         {
 
             // Going back to page 0 also clears the PIN so it is not reused on the next attempt.
-            var caurosel = carouselViewSend as CarouselView;
-            caurosel.Position = 0;
+            var carousel = carouselViewSend as CarouselView;
+            carousel.Position = 0;
 
             _pin = "";
             RaisePropertyChanged("PIN");
@@ -252,7 +252,7 @@ namespace micertificadocovid.ViewModels
         /// The parameters shadow the fields of the same name, so the saved-session path can pass
         /// the stored case number without touching the login state.
         /// </summary>
-        private async void CheckPINII(bool isfromllogin, string _pin, string _numExpediente)
+        private async void CheckPINII(bool isFromLogin, string _pin, string _numExpediente)
         {
             try
             {
@@ -260,7 +260,7 @@ namespace micertificadocovid.ViewModels
                 RaisePropertyChanged("IsBusy");
                 CiudadanoService ws = new CiudadanoService();
 
-                CertVerdeModel identificado = await ws.CheckPIN(isfromllogin, _pin, _numExpediente, false);
+                CertVerdeModel identificado = await ws.CheckPIN(isFromLogin, _pin, _numExpediente, false);
 
                 if (identificado.error != null)
                 {

@@ -27,11 +27,11 @@ namespace micertificadocovid.ViewModels
         #region Services
         private INavigationService _navigationService;
         private IPageDialogService _dialogservice;
-        private IDependencyService _dependcyservice;
+        private IDependencyService _dependencyService;
         #endregion
 
         private List<Certificados> _certificados;
-        private Status _isBussy;
+        private Status _isBusy;
         private ObservableCollection<Certificados> _certVerdeitems;
         private bool _noData;
         private string _mensajeNoData;
@@ -40,11 +40,11 @@ namespace micertificadocovid.ViewModels
         private bool _isCheckedMinisterio;
         private int _reloads;
 
-        public MainViewModel(INavigationService navigationService, IPageDialogService dialogService, IDependencyService dependcyservice)
+        public MainViewModel(INavigationService navigationService, IPageDialogService dialogService, IDependencyService dependencyService)
         {
             _navigationService = navigationService;
             _dialogservice = dialogService;
-            _dependcyservice = dependcyservice;
+            _dependencyService = dependencyService;
             OpenAppInfoCommand = new DelegateCommand(OpenAppInfoCommandExecute);
             CloseCommand = new DelegateCommand(CloseCommandExecute);
             GetInformePDFCommand = new DelegateCommand<Certificados>(GetInformePDFCommandExecute, GetInformePDFCommandCanExecute);
@@ -113,10 +113,10 @@ namespace micertificadocovid.ViewModels
 
         public Status IsBusy
         {
-            get { return _isBussy; }
+            get { return _isBusy; }
             set
             {
-                SetProperty(ref _isBussy, value);
+                SetProperty(ref _isBusy, value);
             }
         }
 
