@@ -74,14 +74,14 @@ namespace micertificadocovid.Services
         /// with the request. A reply with "informacion" set is treated as a failure and its mensaje
         /// is thrown, even if the call succeeded.
         /// </summary>
-        public async Task<CertVerdeModel> CheckPIN(bool isFromLogin, string _pin, string _nExpediente, bool forElvonex)
+        public async Task<CertVerdeModel> CheckPIN(bool isFromLogin, string _pin, string _nExpediente, bool forMinisterio)
         {
             PostRequestPIN request = new PostRequestPIN
             {
                 pin = _pin,
                 nExpediente = _nExpediente,
                 token = "",
-                localizacion = forElvonex,
+                localizacion = forMinisterio,
             };
 
             if (!isFromLogin) { request.token = SettingsApp.tokenUser; }

@@ -18,7 +18,7 @@ namespace micertificadocovid.Services
         /// This downloads a report as PDF and returns the local file path. It returns an empty
         /// string on any non-success status instead of throwing.
         /// </summary>
-        public async Task<string> GetInforme(string _tipoinforme, string _identificador, bool forElvonex)
+        public async Task<string> GetInforme(string _tipoinforme, string _identificador, bool forMinisterio)
         {
             Post request = new Post
             {
@@ -28,7 +28,7 @@ namespace micertificadocovid.Services
                 identificador = _identificador,
                 tipoUsuario = "C",
                 tipoDocumento = "pdf",
-                localizacion = forElvonex,
+                localizacion = forMinisterio,
             };
 
             string URIRespond = string.Empty;
@@ -94,7 +94,7 @@ namespace micertificadocovid.Services
         /// This asks the same getInforme endpoint for tipoDocumento "Qr" and parses a JSON body
         /// instead of saving bytes.
         /// </summary>
-        public async Task<CertVerdeQRModel> GetQRCertificadoVerde(string _tipoinforme, string _identificador, bool forElvonex)
+        public async Task<CertVerdeQRModel> GetQRCertificadoVerde(string _tipoinforme, string _identificador, bool forMinisterio)
         {
             Post request = new Post
             {
@@ -104,7 +104,7 @@ namespace micertificadocovid.Services
                 identificador = _identificador,
                 tipoUsuario = "C",
                 tipoDocumento = "Qr",
-                localizacion = forElvonex,
+                localizacion = forMinisterio,
             };
 
             CertVerdeQRModel responseData = new CertVerdeQRModel();
