@@ -17,11 +17,9 @@ namespace micertificadocovid.Helpers
         public static void SetAppProperties()
         {
 
-            var UrlSevicesCertVerdes = string.Empty;
-
             // The setting of the same name, where the environment holds it, points the app at another
             // service.
-            UrlSevicesCertVerdes = Environment.GetEnvironmentVariable("UrlSevicesCertVerdesWebSetting") ?? "https://certificados.example/aplicaciones/scs/estadoinmunizacioncovid/";
+            var UrlSevicesCertVerdes = Environment.GetEnvironmentVariable("UrlSevicesCertVerdesWebSetting") ?? "https://certificados.example/aplicaciones/scs/estadoinmunizacioncovid/";
 
 
             Preferences.Set("UrlSevicesCertVerdesWebSetting", UrlSevicesCertVerdes);
@@ -35,8 +33,7 @@ namespace micertificadocovid.Helpers
             }
 
             // Idioma por defecto
-            var LanguageAppKey = string.Empty;
-            LanguageAppKey = "es-ES";
+            var LanguageAppKey = "es-ES";
 
             // Both the thread UI culture and the resource culture are set, so strings already
             // loaded and ones looked up later match.

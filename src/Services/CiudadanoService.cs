@@ -158,7 +158,6 @@ namespace micertificadocovid.Services
         public async void Logout()
         {
             PostRequestLogout request = new PostRequestLogout { };
-            CertVerdeModel responseData = new CertVerdeModel();
             var urlRequest = SettingsApp.UrlSevicesCertVerdesWebSetting + "logOut";
 
             var httpClient = new HttpClient();
@@ -168,7 +167,7 @@ namespace micertificadocovid.Services
             {
                 var postRequest = JsonConvert.SerializeObject(request);
                 httpClient.DefaultRequestHeaders.Add("request", postRequest);
-                var response = await httpClient.GetAsync(urlRequest);
+                await httpClient.GetAsync(urlRequest);
             }
             catch (Exception ex)
             {

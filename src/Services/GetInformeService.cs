@@ -31,8 +31,6 @@ namespace micertificadocovid.Services
                 localizacion = forMinisterio,
             };
 
-            string URIRespond = string.Empty;
-
             var urlRequest = SettingsApp.UrlSevicesCertVerdesWebSetting + "getInforme";
 
             var httpClient = new HttpClient();

@@ -32,7 +32,6 @@ namespace micertificadocovid.ViewModels
         public DelegateCommand CloseCommand { get;}
         private async void CloseCommandExecute()
         {
-            var aver = _navigationService.GetNavigationUriPath();
             // The login screen colours are restored only when this help screen was opened modally
             // over the login view, the path compared here; other paths leave them unchanged.
             if (_navigationService.GetNavigationUriPath() == "/NavigationBar/LoginView/NavigationBar?useModalNavigation=true/LoginHelpView" && DeviceInfo.Platform == DevicePlatform.Android)
