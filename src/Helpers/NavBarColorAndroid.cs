@@ -30,7 +30,7 @@ namespace micertificadocovid.Helpers
                         // Dark theme passes false for the tint flag; light theme passes true
                         // below.
                         systemColor.SetStatusColor(
-                            Color.FromHex(readColor.ToHex()), false);
+                            readColor, false);
                     }
                 }
             }
@@ -44,7 +44,7 @@ namespace micertificadocovid.Helpers
                     if (systemColor != null)
                     {
                         systemColor.SetStatusColor(
-                            Color.FromHex(readColor.ToHex()), true);
+                            readColor, true);
                     }
                 }
             }
