@@ -53,11 +53,11 @@ namespace micertificadocovid.UserControls
                 return;
             if ((Status)newValue == Status.Visible)
             {
-                _this.IntermediateMethod(Status.Visible);
+                _this.ShowOrHide(Status.Visible);
             }
             else
             {
-                _this.IntermediateMethod(Status.NoVisible);
+                _this.ShowOrHide(Status.NoVisible);
             }
         }
 
@@ -87,7 +87,7 @@ namespace micertificadocovid.UserControls
         /// hiding, it fades out first, then hides. Hiding first would cut the fade-out short.
         /// Opacity 0.85 keeps the page faintly visible behind the overlay.
         /// </summary>
-        async void IntermediateMethod(Status value)
+        async void ShowOrHide(Status value)
         {
             if (value.Equals(Status.Visible))
             {
