@@ -8,7 +8,7 @@ namespace micertificadocovid.Views
     {
         public LoginView()
         {
-            // Templates reach the view model through this page's x:Name, "CarouselView".
+            // Templates reach the view model through this page's x:Name, "LoginPage".
             InitializeComponent();
         }
     }
